@@ -1,7 +1,6 @@
 // Stand-in for System.Data.OleDb, which works on Windows only. It holds just the members that
 // OleDbDataObjectFactory calls, and hands the work to SQLite through Microsoft.Data.Sqlite:
 // the OLE DB connection string's Data Source names the SQLite database file.
-using System.Data;
 using System.Data.Common;
 using Microsoft.Data.Sqlite;
 

@@ -3,7 +3,6 @@ using System.Data;
 using System.Data.Common;
 using System.Data.OleDb;
 using System.IO;
-using PrivoZo;
 using Xunit;
 
 namespace PrivoZo.Tests
