@@ -142,7 +142,7 @@ namespace PrivoZo
 
 
 		/// <summary>
-		/// Stores the flag only; the shown base class never reads it.
+		/// Stores the flag only; this base class never reads it.
 		/// </summary>
 		public AbstractPimsDataSrc( 
 			AbsractDataObjectFactory dataObjectFactory, 
